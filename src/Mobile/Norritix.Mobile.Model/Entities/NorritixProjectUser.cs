@@ -1,0 +1,6 @@
+namespace Norritix.Mobile.Model.Entities
+{
+    public class NorritixProjectUser
+    {
+    }
+}
