@@ -69,6 +69,14 @@ namespace Norritix.Mobile.Dll.Dxm.Tests
         }
 
         [Fact]
+        public void MergeControlModeIsAutoUntilSet()
+        {
+            Assert.Equal("auto", _dxm.GetMergeControMode());
+            _dxm.SetMergeControMode("manual");
+            Assert.Equal("manual", _dxm.GetMergeControMode());
+        }
+
+        [Fact]
         public void MessagesAreStampedOnSaveAndReadFromStorage()
         {
             var client = new ClientMessage();

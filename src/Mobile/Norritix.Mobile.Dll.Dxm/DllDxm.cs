@@ -9,6 +9,7 @@ namespace Norritix.Mobile.Dll.Dxm
     public class DllDxm : IDxm
     {
         private readonly IStorageService _storageService;
+        private string _mergeControMode = "auto";
 
         public DllDxm(IStorageService storageService)
         {
@@ -147,11 +148,12 @@ namespace Norritix.Mobile.Dll.Dxm
         //merge control configuration
         public void SetMergeControMode(string mergeControMode)
         {
+            _mergeControMode = mergeControMode;
         }
 
         public string GetMergeControMode()
         {
-            string ret = "auto";
+            string ret = _mergeControMode;
             return ret;
         }
 
