@@ -153,8 +153,7 @@ namespace Norritix.Mobile.Dll.Dxm
 
         public string GetMergeControMode()
         {
-            string ret = _mergeControMode;
-            return ret;
+            return _mergeControMode;
         }
 
 
@@ -166,19 +165,16 @@ namespace Norritix.Mobile.Dll.Dxm
 
         public string ListMessagesInState(Guid projectGuid, long fromTime, long toTime, int state)
         {
-            string ret = _storageService.ListMessagesInState(projectGuid, fromTime, toTime, state);
-            return ret;
+            return _storageService.ListMessagesInState(projectGuid, fromTime, toTime, state);
         }
 
         public string GetAdminConfigurations(string id)
         {
-            string ret = _storageService.GetAdminConfigurations(id);
-            return ret;
+            return _storageService.GetAdminConfigurations(id);
         }
         public string SetAdminConfigurations( string id , string value)
         {
-            string ret = _storageService.SetAdminConfigurations(id, value);
-            return ret;
+            return _storageService.SetAdminConfigurations(id, value);
         }
     }
 }
