@@ -9,7 +9,7 @@ namespace Norritix.Mobile.Dll.Dxm
     public class DllDxm : IDxm
     {
         private readonly IStorageService _storageService;
-        private string _mergeControMode = "auto";
+        private string _mergeControlMode = "auto";
 
         public DllDxm(IStorageService storageService)
         {
@@ -146,14 +146,14 @@ namespace Norritix.Mobile.Dll.Dxm
         }
 
         //merge control configuration
-        public void SetMergeControMode(string mergeControMode)
+        public void SetMergeControMode(string mergeControlMode)
         {
-            _mergeControMode = mergeControMode;
+            _mergeControlMode = mergeControlMode;
         }
 
         public string GetMergeControMode()
         {
-            return _mergeControMode;
+            return _mergeControlMode;
         }
 
 

@@ -37,7 +37,7 @@ namespace Norritix.Mobile.Model.Interfaces
         UserAccount GetUserAccount(string userName);
 
         //merge control configuration
-        void SetMergeControMode(string mergeControMode);
+        void SetMergeControMode(string mergeControlMode);
         string GetMergeControMode();
 
         //merge control related sync api
